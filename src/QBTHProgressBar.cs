@@ -1,0 +1,13 @@
+using System.Windows;
+
+namespace QuickBooksToolsHub
+{
+    public partial class QBTHProgressBar : Window
+    {
+        public QBTHProgressBar()
+        {
+            InitializeComponent();
+        }
+    }
+
+}
