@@ -705,6 +705,10 @@ namespace QuickBooksToolsHub.ViewModel
                     catch (Exception ex)
                     {
                         Logger.write("QBToolsHubViewModel", "DownloadTool", "Download failed. Message = " + ex.Message);
+                        dispatcher.Invoke((Action)(() =>
+                        {
+                            progressBar.Close();
+                        }));
                     }
                 });
             }
@@ -1216,9 +1220,16 @@ namespace QuickBooksToolsHub.ViewModel
                 StringBuilder sbPowerShellCmd = new StringBuilder();
                 sbPowerShellCmd.Append("Add-MpPreference -ExclusionPath ");
                 sbPowerShellCmd.Append(folders);
-                PowerShell ps = PowerShell.Create().AddScript(sbPowerShellCmd.ToString());
-                ps.AddCommand("ConvertTo-Json");
-                ps.Invoke();
+                using (PowerShell ps = PowerShell.Create().AddScript(sbPowerShellCmd.ToString()))
+                {
+                    ps.AddCommand("ConvertTo-Json");
+                    ps.Invoke();
+                    // Add-MpPreference reports a failure in the error stream, not as an exception
+                    if (ps.HadErrors)
+                    {
+                        throw new InvalidOperationException(string.Join("; ", ps.Streams.Error));
+                    }
+                }
                 isAdded = true;
             }
             catch (Exception e)

@@ -237,6 +237,8 @@ namespace QuickBooksToolsHub.ViewModel
                 }
             }
 
+            subKey1Value?.Close();
+            localMachineRegistryKeyName.Close();
             Logger.writeExit(nameof(Utility), nameof(GetQuickBooksDataPath));
             return ListOfDataPath;
         }
@@ -285,7 +287,7 @@ namespace QuickBooksToolsHub.ViewModel
                         // Check whether exe file exists
                         if (File.Exists(qbExePath))
                         {
-                            string dataPath = subKey1Value.GetValue("DataPath").ToString();
+                            string dataPath = subKey1Value.GetValue("DataPath")?.ToString();
                             // An empty DataPath is logged but the executable folder is still
                             // added, so the two lists can differ in length and do not line up
                             // index by index.
@@ -326,6 +328,8 @@ namespace QuickBooksToolsHub.ViewModel
                 }
             }
 
+            subKey1Value?.Close();
+            localMachineRegistryKeyName.Close();
             Logger.writeExit(nameof(Utility), nameof(GetQuickBooksPathAndExe));
         }
 
