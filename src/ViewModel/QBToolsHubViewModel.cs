@@ -31,8 +31,8 @@ namespace QuickBooksToolsHub.ViewModel
         private const string QBFDURL = "https://dlm.vendor.example/akdlm/SBD/QuickBooks/QBPDF/qbfd.exe";
         private const string InstallDiagnosticToolURL = "https://dlm.vendor.example/akdlm/SBD/QuickBooks/QBPDF/QuickBooksDesktopInstallDiagnosticTool.exe";
         private const string QUICKBOOKSTOOLHUB = "QuickBooks Tool Hub";
-        private const string NOINTERNETMESSAGGE = "Internet connection required - Please check your Internet connection, then try again !";
-        private const string DBSERVERNOTINSTALLEDMESSAGGE = "The QuickBooks Database Server Manager cannot run until it has been set up on this computer.\n \nIf QuickBooks is installed on this computer, set it up by turning on hosting. (Open QuickBooks and click File, Utilities, and then click Host Multi-User Access.)\n \nIf QuickBooks is not installed on this computer, please install it now. Choose the Multi-User Host Installation if someone will be using QuickBooks on this computer, ot the server Installation if this computer is being used only as a server.";
+        private const string NOINTERNETMESSAGE = "Internet connection required - Please check your Internet connection, then try again !";
+        private const string DBSERVERNOTINSTALLEDMESSAGE = "The QuickBooks Database Server Manager cannot run until it has been set up on this computer.\n \nIf QuickBooks is installed on this computer, set it up by turning on hosting. (Open QuickBooks and click File, Utilities, and then click Host Multi-User Access.)\n \nIf QuickBooks is not installed on this computer, please install it now. Choose the Multi-User Host Installation if someone will be using QuickBooks on this computer, ot the server Installation if this computer is being used only as a server.";
         private const string QBTHSURVEYMESSAGE = "Thank you for using the QuickBooks Tool Hub!  A short survey will launch so you can let us know if it worked or not.";
         private const string QBTHANKSMESSAGE = "Thank you for using the QuickBooks Tool Hub!";
         private const string QBFDMESSAGE = "It will take a minute or two to open File Dr once you press OK, please wait until File Dr opens automatically.";
@@ -625,7 +625,7 @@ namespace QuickBooksToolsHub.ViewModel
                     }
                     else
                     {
-                        ShowMessageBox(NOINTERNETMESSAGGE);
+                        ShowMessageBox(NOINTERNETMESSAGE);
                     }
                 }
             }
@@ -846,7 +846,7 @@ namespace QuickBooksToolsHub.ViewModel
                     progressBar.lbl_ProgressBarStatus.Focusable = false;
                     progressBar.Show();
                     string appName = "TLSTOOL.exe";
-                    RunUitlity(appName);
+                    RunUtility(appName);
                     break;
                 case MessageBoxResult.Cancel:
                     break;
@@ -1008,7 +1008,7 @@ namespace QuickBooksToolsHub.ViewModel
             }
             else
             {
-                MessageBox.Show(DBSERVERNOTINSTALLEDMESSAGGE, "QuickBooks Database Server Manager Is Not Available", MessageBoxButton.OK, MessageBoxImage.Information);
+                MessageBox.Show(DBSERVERNOTINSTALLEDMESSAGE, "QuickBooks Database Server Manager Is Not Available", MessageBoxButton.OK, MessageBoxImage.Information);
             }
 
             Logger.writeExit("QBToolsHubViewModel", "LaunchCommandQBDBMgr");
@@ -1021,7 +1021,7 @@ namespace QuickBooksToolsHub.ViewModel
         {
             Logger.writeEntry("QBToolsHubViewModel", "LaunchCommandQBRefresher");
             string appName = "qbrefresher.bat";
-            RunUitlity(appName);
+            RunUtility(appName);
           
             progressBar = new QBTHProgressBar();
             progressBar.lbl_ProgressBarStatus.Text = "Please wait while we fix the issue !!";
@@ -1035,9 +1035,9 @@ namespace QuickBooksToolsHub.ViewModel
         /// to Run bat files(utility) located locally
         /// </summary>
         /// <param name="appName"></param>
-        private void RunUitlity(string appName)
+        private void RunUtility(string appName)
         {
-            Logger.writeEntry("QBToolsHubViewModel", "RunUitlity");
+            Logger.writeEntry("QBToolsHubViewModel", "RunUtility");
             try
             {
                 Task.Factory.StartNew(() =>
@@ -1060,16 +1060,16 @@ namespace QuickBooksToolsHub.ViewModel
                     }
                     catch(Exception e)
                     {
-                        Logger.write("QBToolsHubViewModel", "RunUitlity", "Error occured:" + e.Message);
+                        Logger.write("QBToolsHubViewModel", "RunUtility", "Error occured:" + e.Message);
                     }
                 });
             }
             catch (Exception ex)
             {
-                Logger.write("QBToolsHubViewModel", "RunUitlity", "Error occured:" + ex.Message);
+                Logger.write("QBToolsHubViewModel", "RunUtility", "Error occured:" + ex.Message);
                 ShowMessageBox("An Error occurred while running {0} utiltiy");
             }
-            Logger.writeExit("QBToolsHubViewModel", "RunUitlity");
+            Logger.writeExit("QBToolsHubViewModel", "RunUtility");
         }
 
         /// <summary>
@@ -1092,7 +1092,7 @@ namespace QuickBooksToolsHub.ViewModel
             if (System.Windows.Forms.MessageBox.Show(message, "Note", button) == System.Windows.Forms.DialogResult.OK)
             {
                 string appName = "QBooksMaxMem.bat";
-                RunUitlity(appName);
+                RunUtility(appName);
 
                 progressBar = new QBTHProgressBar();
                 progressBar.lbl_ProgressBarStatus.Text = "Please wait while we allocate more memory for QuickBooks!!";
@@ -1109,11 +1109,11 @@ namespace QuickBooksToolsHub.ViewModel
         /// <param name="processName"></param>
         private void RunInstallDiagnosticTool(string processName)
         {
-            Logger.writeEntry("QBToolsHubViewModel", "LaunchInstallDiagnosticTool");
+            Logger.writeEntry("QBToolsHubViewModel", "RunInstallDiagnosticTool");
                 try
                 {
                     //Checking whether the process is already running
-                    if (qbToolsHubUtility.IsAlreadyRunning(processName))
+                    if (qbToolsHubUtility.IsNotRunning(processName))
                     {
                         string outputPath = GetInstallDiagnosticExePath();
                         if (!string.IsNullOrEmpty(outputPath))
@@ -1128,11 +1128,11 @@ namespace QuickBooksToolsHub.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    Logger.write("QBToolsHubViewModel", "LaunchInstallDiagnosticTool", "Error occured:" + ex.Message);
+                    Logger.write("QBToolsHubViewModel", "RunInstallDiagnosticTool", "Error occured:" + ex.Message);
                     ShowMessageBox("An Error occured while running Install Diagnostic Tool");
                 }
 
-            Logger.writeExit("QBToolsHubViewModel", "LaunchInstallDiagnosticTool");
+            Logger.writeExit("QBToolsHubViewModel", "RunInstallDiagnosticTool");
         }
 
         /// <summary>
@@ -1162,7 +1162,7 @@ namespace QuickBooksToolsHub.ViewModel
                 }
                 else
                 {
-                    ShowMessageBox(NOINTERNETMESSAGGE);
+                    ShowMessageBox(NOINTERNETMESSAGE);
                 }
             }
             downloadedExePath = string.Empty;
@@ -1177,7 +1177,7 @@ namespace QuickBooksToolsHub.ViewModel
         {
             Logger.writeEntry("QBToolsHubViewModel", "LaunchCommandQBPDFRepairTool");
             string appName = "qbpdftool.bat";
-            RunUitlity(appName);
+            RunUtility(appName);
             
             progressBar = new QBTHProgressBar();
             progressBar.lbl_ProgressBarStatus.Text = "Please wait while we fix the issue !!";
@@ -1202,7 +1202,7 @@ namespace QuickBooksToolsHub.ViewModel
                     progressBar.lbl_ProgressBarStatus.Focusable = false;
                     progressBar.Show();                    
                     string appName = "sfcscannow.bat";
-                    RunUitlity(appName);
+                    RunUtility(appName);
                     break;
                 case MessageBoxResult.Cancel:
                     break;
@@ -1358,7 +1358,7 @@ namespace QuickBooksToolsHub.ViewModel
             {
                 case MessageBoxResult.OK:
                     string appName = "3371fix.bat";
-                    RunUitlity(appName);
+                    RunUtility(appName);
                     progressBar = new QBTHProgressBar();
                     progressBar.lbl_ProgressBarStatus.Text = "Please wait while we fix the issue !!";
                     progressBar.ShowDialog();

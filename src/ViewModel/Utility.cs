@@ -181,28 +181,28 @@ namespace QuickBooksToolsHub.ViewModel
         {
             // This methods will give all the installed Quickbooks data path
             Logger.writeEntry(nameof(Utility), nameof(GetQuickBooksDataPath));
-            string subKeyValue = string.Empty;
+            string subKeyPath = string.Empty;
 
             InstalledProduct qbInstalled = new InstalledProduct();
 
             // OpenRemoteBaseKey with an empty machine name opens the local machine's hive; the
             // view follows the process bitness, so a 64-bit process sees the native hive and uses
             // the WOW6432Node prefix for 32-bit entries.
-            RegistryKey localMachineRegistryKeyName = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
+            RegistryKey localMachineKey = RegistryKey.OpenRemoteBaseKey(RegistryHive.LocalMachine, "");
 
             // Example: bitVersion 32 with the default key gives "Software\Intuit\QuickBooks"; any
             // other value gives "SOFTWARE\WOW6432Node\Intuit\QuickBooks".
-            subKeyValue = (bitVersion == 32 ? Subkey : SubKey64) + IntuitKey;
+            subKeyPath = (bitVersion == 32 ? Subkey : SubKey64) + IntuitKey;
 
-            RegistryKey subKey1Value = localMachineRegistryKeyName.OpenSubKey(subKeyValue);
+            RegistryKey subKey = localMachineKey.OpenSubKey(subKeyPath);
 
-            if (subKey1Value != null)
+            if (subKey != null)
             {
-                if (subKey1Value.SubKeyCount > 0)
+                if (subKey.SubKeyCount > 0)
                 {
                     // Only leaf keys (no subkeys) are read for values; a key that has subkeys is
                     // treated purely as a container, so values stored on it are ignored.
-                    foreach (string subkeyname in subKey1Value.GetSubKeyNames())
+                    foreach (string subkeyname in subKey.GetSubKeyNames())
                     {
                         string nextpath = IntuitKey + "\\" + subkeyname;
                         // The recursive result is discarded because every level appends to the
@@ -217,11 +217,11 @@ namespace QuickBooksToolsHub.ViewModel
                         // A missing Product, Path or DataPath value makes ToString throw a
                         // NullReferenceException, which the catch below turns into a log entry and
                         // skips that key.
-                        qbInstalled.Name = subKey1Value.GetValue("Product").ToString();
-                        qbInstalled.Path = subKey1Value.GetValue("Path").ToString();
+                        qbInstalled.Name = subKey.GetValue("Product").ToString();
+                        qbInstalled.Path = subKey.GetValue("Path").ToString();
                         if (File.Exists(qbInstalled.Path))
                         {
-                            string dataPath = subKey1Value.GetValue("DataPath").ToString();
+                            string dataPath = subKey.GetValue("DataPath").ToString();
                             if (!string.IsNullOrEmpty(dataPath))
                             {
                                 // ListOfDataPath is never cleared, so repeated calls on the same
@@ -237,8 +237,8 @@ namespace QuickBooksToolsHub.ViewModel
                 }
             }
 
-            subKey1Value?.Close();
-            localMachineRegistryKeyName.Close();
+            subKey?.Close();
+            localMachineKey.Close();
             Logger.writeExit(nameof(Utility), nameof(GetQuickBooksDataPath));
             return ListOfDataPath;
         }
@@ -254,21 +254,21 @@ namespace QuickBooksToolsHub.ViewModel
         {
             // This methods will give all the installed Quickbooks Path along with executable path
             Logger.writeEntry(nameof(Utility), nameof(GetQuickBooksPathAndExe));
-            string subKeyValue = string.Empty;
+            string subKeyPath = string.Empty;
 
             // Always opens the 64-bit view and the plain Software prefix whatever bitVersion says;
             // bitVersion is only passed down the recursion.
-            RegistryKey localMachineRegistryKeyName = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
+            RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
 
-            subKeyValue = Subkey + IntuitKey;
+            subKeyPath = Subkey + IntuitKey;
 
-            RegistryKey subKey1Value = localMachineRegistryKeyName.OpenSubKey(subKeyValue);
+            RegistryKey subKey = localMachineKey.OpenSubKey(subKeyPath);
 
-            if (subKey1Value != null)
+            if (subKey != null)
             {
-                if (subKey1Value.SubKeyCount > 0)
+                if (subKey.SubKeyCount > 0)
                 {
-                    foreach (string subkeyname in subKey1Value.GetSubKeyNames())
+                    foreach (string subkeyname in subKey.GetSubKeyNames())
                     {
                         string nextpath = IntuitKey + "\\" + subkeyname;
                         // datapath and exePath are shared across the recursion, so every leaf key
@@ -282,12 +282,12 @@ namespace QuickBooksToolsHub.ViewModel
                     {
                         // The executable is checked before DataPath is read, so entries whose Path
                         // file no longer exists contribute nothing to either list.
-                        string qbExePath = subKey1Value.GetValue("Path").ToString();
+                        string qbExePath = subKey.GetValue("Path").ToString();
 
                         // Check whether exe file exists
                         if (File.Exists(qbExePath))
                         {
-                            string dataPath = subKey1Value.GetValue("DataPath")?.ToString();
+                            string dataPath = subKey.GetValue("DataPath")?.ToString();
                             // An empty DataPath is logged but the executable folder is still
                             // added, so the two lists can differ in length and do not line up
                             // index by index.
@@ -301,7 +301,7 @@ namespace QuickBooksToolsHub.ViewModel
                             }
 
                             // Get executable file path
-                            string exeFilePath = subKey1Value.GetValue("Path").ToString();
+                            string exeFilePath = subKey.GetValue("Path").ToString();
                             if (string.IsNullOrEmpty(exeFilePath) == false)
                             {
                                 // Get the directory path where executable file is present
@@ -328,8 +328,8 @@ namespace QuickBooksToolsHub.ViewModel
                 }
             }
 
-            subKey1Value?.Close();
-            localMachineRegistryKeyName.Close();
+            subKey?.Close();
+            localMachineKey.Close();
             Logger.writeExit(nameof(Utility), nameof(GetQuickBooksPathAndExe));
         }
 
@@ -417,25 +417,24 @@ namespace QuickBooksToolsHub.ViewModel
         }
 
         /// <summary>
-        /// IsAlreadyRunning check
+        /// Checks that no process with the given name is running
         /// </summary> 
         /// <param name="appName">appName</param>
         /// <returns>Returns true if process is not running </returns>
-        public bool IsAlreadyRunning(string appName)
+        public bool IsNotRunning(string appName)
         {
-            Logger.writeEntry(nameof(Utility), nameof(IsAlreadyRunning));
+            Logger.writeEntry(nameof(Utility), nameof(IsNotRunning));
 
             // Get running processes with given name
             if (Process.GetProcessesByName(appName).Length == 0)
             {
-                // Returns true when no process has that name, the opposite of what the method name
-                // suggests; callers depend on this inverted sense. appName must be given without
-                // the ".exe" extension for GetProcessesByName to match.
+                // appName must be given without the ".exe" extension for GetProcessesByName to
+                // match.
                 return true;
             }
 
             // The exit is logged only on the false path; the early return above skips it.
-            Logger.writeExit(nameof(Utility), nameof(IsAlreadyRunning));
+            Logger.writeExit(nameof(Utility), nameof(IsNotRunning));
 
             return false;
         }
