@@ -19,7 +19,6 @@ using System.Management.Automation;
 using System.Management.Automation.Runspaces;
 
 using System.Security.Permissions;
-using SecurityAction = System.Security.Permissions.SecurityAction;
 
 namespace QuickBooksToolsHub.ViewModel
 {
@@ -598,7 +597,7 @@ namespace QuickBooksToolsHub.ViewModel
             Logger.writeEntry("QBToolsHubViewModel", "LaunchCommandFileDoctor");
             ShowMessageBox(QBFDMESSAGE);
             qbToolsHubUtility.logger.sendDataToSplunk();
-            fileName = tempFolderPath + "\\qbfd.exe";
+            fileName = tempFolderPath + "\\" + QBFDEXENAME;
             string internalFDInstallPath = qbToolsHubUtility.GetFDExePath();
             if (!string.IsNullOrEmpty(internalFDInstallPath))
             {
@@ -705,16 +704,16 @@ namespace QuickBooksToolsHub.ViewModel
                     catch (Exception ex)
                     {
                         Logger.write("QBToolsHubViewModel", "DownloadTool", "Download failed. Message = " + ex.Message);
-                        dispatcher.Invoke((Action)(() =>
+                        dispatcher.Invoke(() =>
                         {
                             progressBar.Close();
-                        }));
+                        });
                     }
                 });
             }
             catch (Exception ex)
             {
-                ShowMessageBox(ex.Message.ToString());
+                ShowMessageBox(ex.Message);
             }
             Logger.writeExit("QBToolsHubViewModel", "DownloadTool");
         }
@@ -744,7 +743,7 @@ namespace QuickBooksToolsHub.ViewModel
         private void InstallAndLaunchApp(string fileName)
         {
             Logger.writeEntry("QBToolsHubViewModel", "InstallAndLaunchApp");
-            string temporaryQBFDPath = tempFolderPath + "\\qbfd.exe";
+            string temporaryQBFDPath = tempFolderPath + "\\" + QBFDEXENAME;
             if (fileName == temporaryQBFDPath)
             {
                 //1.Install the tool
@@ -757,10 +756,10 @@ namespace QuickBooksToolsHub.ViewModel
                     LaunchExternalFD(outputPath);
                 }
             }
-            dispatcher.Invoke((Action)(() =>
+            dispatcher.Invoke(() =>
             {
               progressBar.Close();
-            }));
+            });
             Logger.writeExit("QBToolsHubViewModel", "InstallAndLaunchApp");
         }
 
@@ -787,7 +786,7 @@ namespace QuickBooksToolsHub.ViewModel
             catch (Exception ex)
             {
                 Logger.write("QBToolsHubViewModel", "InstallQBFD", "Error occured:" + ex.InnerException);
-                ShowMessageBox("Error occured:" + ex.Message.ToString());
+                ShowMessageBox("Error occured:" + ex.Message);
             }
             Logger.writeExit("QBToolsHubViewModel", "InstallQBFD");
         }
@@ -1046,16 +1045,16 @@ namespace QuickBooksToolsHub.ViewModel
                     {
                         using (Process batProcess = new Process())
                         {
-                           string batPath = string.Format(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) +"\\Resource");
+                           string batPath = Path.GetDirectoryName(Assembly.GetEntryAssembly().Location) + "\\Resource";
                             batProcess.StartInfo.WorkingDirectory = batPath;
                             batProcess.StartInfo.FileName = appName;
                             batProcess.StartInfo.CreateNoWindow = false;
                             batProcess.Start();
                             batProcess.WaitForExit();
-                            dispatcher.Invoke((Action)(() =>
+                            dispatcher.Invoke(() =>
                             {
                                 progressBar.Close();
-                            }));
+                            });
                         }
                     }
                     catch(Exception e)
@@ -1142,8 +1141,7 @@ namespace QuickBooksToolsHub.ViewModel
         private string GetInstallDiagnosticExePath()
         {
             Logger.writeEntry("QBToolsHubViewModel", "GetInstallDiagnosticExePath");
-            string downloadedExePath = string.Empty;
-            downloadedExePath = tempFolderPath + "\\QuickBooksDesktopInstallDiagnosticTool.exe";
+            string downloadedExePath = tempFolderPath + "\\" + INSTALLDIAGNOSTICTOOLEXENAME;
             if (File.Exists(downloadedExePath))
             {
                 return downloadedExePath;
@@ -1563,7 +1561,7 @@ namespace QuickBooksToolsHub.ViewModel
             qbToolsHubUtility.logger.sendDataToSplunk();
             try
             {
-                new ScreenShareInit().Launch((Intuit.PTG.ScreenShare.Interfaces.IClientUtil)qbToolsHubUtility.logger, "QBToolsHub", System.DateTime.Now.Year.ToString(), "Production");
+                new ScreenShareInit().Launch(qbToolsHubUtility.logger, "QBToolsHub", System.DateTime.Now.Year.ToString(), "Production");
             }
             catch (Exception e)
             {

@@ -76,9 +76,8 @@ namespace QuickBooksToolsHub.ViewModel
         /// <returns>Returns QuickBooks log folder path</returns>
         public string GetQBLogFolderPath()
         {
-            string qbLogsFolderPath = string.Empty;
             // basePath is the local application data folder, so this is the per-user log folder.
-            qbLogsFolderPath = this.basePath + @"\Intuit\QuickBooks\Log";
+            string qbLogsFolderPath = this.basePath + @"\Intuit\QuickBooks\Log";
             if (!Directory.Exists(qbLogsFolderPath))
             {
                 // Fall back to the user's documents folder
@@ -94,10 +93,9 @@ namespace QuickBooksToolsHub.ViewModel
         /// <returns>Returns QuickBooks installation folder path</returns>
         public string GetQBInstallFolderPath()
         {
-            string qbFolderPath = string.Empty;
             // ProgramFilesX86 is the 32-bit Program Files folder on 64-bit Windows and the
             // ordinary Program Files folder on 32-bit Windows.
-            qbFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + this.intuitOffset;
+            string qbFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + this.intuitOffset;
 
             return qbFolderPath;
         }
@@ -181,7 +179,6 @@ namespace QuickBooksToolsHub.ViewModel
         {
             // This methods will give all the installed Quickbooks data path
             Logger.writeEntry(nameof(Utility), nameof(GetQuickBooksDataPath));
-            string subKeyPath = string.Empty;
 
             InstalledProduct qbInstalled = new InstalledProduct();
 
@@ -192,7 +189,7 @@ namespace QuickBooksToolsHub.ViewModel
 
             // Example: bitVersion 32 with the default key gives "Software\Intuit\QuickBooks"; any
             // other value gives "SOFTWARE\WOW6432Node\Intuit\QuickBooks".
-            subKeyPath = (bitVersion == 32 ? Subkey : SubKey64) + IntuitKey;
+            string subKeyPath = (bitVersion == 32 ? Subkey : SubKey64) + IntuitKey;
 
             RegistryKey subKey = localMachineKey.OpenSubKey(subKeyPath);
 
@@ -254,13 +251,12 @@ namespace QuickBooksToolsHub.ViewModel
         {
             // This methods will give all the installed Quickbooks Path along with executable path
             Logger.writeEntry(nameof(Utility), nameof(GetQuickBooksPathAndExe));
-            string subKeyPath = string.Empty;
 
             // Always opens the 64-bit view and the plain Software prefix whatever bitVersion says;
             // bitVersion is only passed down the recursion.
             RegistryKey localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64);
 
-            subKeyPath = Subkey + IntuitKey;
+            string subKeyPath = Subkey + IntuitKey;
 
             RegistryKey subKey = localMachineKey.OpenSubKey(subKeyPath);
 
@@ -385,10 +381,9 @@ namespace QuickBooksToolsHub.ViewModel
         {
             Logger.writeEntry(nameof(Utility), nameof(GetExternalFDInstalledPath));
             string fileDoctorPath = string.Empty;
-            string regPath = regPathExternalFD;
 
             // Get the 32bit path
-            using (RegistryKey externalRegKey = Registry.LocalMachine.OpenSubKey(regPath))
+            using (RegistryKey externalRegKey = Registry.LocalMachine.OpenSubKey(regPathExternalFD))
             {
                 if (externalRegKey != null)
                 {
